@@ -436,7 +436,7 @@ public class IronsourceHelper : SingletonBase<IronsourceHelper>
                 // the multiplier, e.g. 20 × 2 = 40.
                 _coinReward *= gm.GetRewardMultiplier();
                 gm.PlayerData.coins += _coinReward;
-                AnalyticsController.GameAnalyticsCurrencyEvent(GAResourceFlowType.Source, _coinReward, Utils.CurrencyType.Coins, "AdReward", Utils.AnalyticsItemType.Reward);
+                AnalyticsController.GameAnalyticsCurrencyEvent(GAResourceFlowType.Source, _coinReward, CurrencyType.Coins, "AdReward", Utils.AnalyticsItemType.Reward);
                 gm.SaveGame();
                 break;
             case Utils.AdRewardType.SkipMission:
@@ -466,7 +466,7 @@ public class IronsourceHelper : SingletonBase<IronsourceHelper>
 
             case Utils.AdRewardType.UnlockDailyMission:
                 // Requires a CalendarController in the scene when this reward type is used.
-                FindObjectOfType<CalendarController>().ResolvePendingDailyMission();
+                FindObjectOfType<PopUpCalendarController>().UnlockDailyMission();
                 break;
 
             case Utils.AdRewardType.DoubleMissionRewardCoins:

@@ -102,7 +102,7 @@ public class PopUpCalendarSlot : CalendarSlot
 
                 // Stores the day so UnlockDailyMission knows which slot to unlock after the video.
                 popupCalendar.pendingDailyMissionDay = _day;
-                GameObject.FindGameObjectWithTag("Supersonic").GetComponent<SuperSonicHelper>().ShowRewardedVideo(Utils.AdRewardType.UnlockDailyMission, "Calendar", 0, 0);
+                GameObject.FindGameObjectWithTag("Supersonic").GetComponent<IronsourceHelper>().ShowRewardedVideo(Utils.AdRewardType.UnlockDailyMission, "Calendar", 0, 0);
                 Debug.Log("pending day: " + _day);
 
                 popup.Hide();

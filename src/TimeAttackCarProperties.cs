@@ -1,4 +1,5 @@
 using UnityEngine;
+using TimeAttack.Mechanics;
 
 /// <summary>
 /// Serializable so Unity can show and save the type and score in the inspector.

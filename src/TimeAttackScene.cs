@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using UnityEngine;
+using TimeAttack.Mechanics;
 
 public class TimeAttackScene : BaseScene
 {

@@ -1,0 +1,12 @@
+namespace Utils
+{
+    public enum AdRewardType
+    {
+        None,
+        Coins,
+        SkipMission,
+        SkipMissionWaitTime,
+        UnlockDailyMission,
+        DoubleMissionRewardCoins
+    }
+}

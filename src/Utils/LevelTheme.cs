@@ -1,0 +1,9 @@
+namespace Utils
+{
+    public enum LevelTheme
+    {
+        Classic,
+        Winter,
+        Desert
+    }
+}

@@ -1,0 +1,11 @@
+namespace Utils
+{
+    public enum Menus
+    {
+        Main,
+        Casino,
+        BattleMode,
+        SuperstarStadium,
+        IAPShop
+    }
+}

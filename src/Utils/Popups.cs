@@ -1,0 +1,10 @@
+namespace Utils
+{
+    public enum Popups
+    {
+        NoCoins,
+        ZeroWinChance,
+        WinPopup,
+        UnlockDailyMission
+    }
+}

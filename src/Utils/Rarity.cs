@@ -1,0 +1,13 @@
+namespace Utils
+{
+    public enum Rarity
+    {
+        Common,
+        Rare,
+        Legendary,
+        CommonHotwheels,
+        RareHotwheels,
+        EpicHotwheels,
+        LegendaryHotwheels
+    }
+}

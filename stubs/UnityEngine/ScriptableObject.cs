@@ -1,0 +1,16 @@
+// Stand-in for the Unity engine's UnityEngine.ScriptableObject (data assets, see Resources.cs).
+using System;
+
+namespace UnityEngine;
+
+public class ScriptableObject : Object
+{
+    public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
+
+    public static ScriptableObject CreateInstance(Type type)
+    {
+        var so = (ScriptableObject)Activator.CreateInstance(type, true);
+        so.name = "";
+        return so;
+    }
+}
