@@ -181,11 +181,11 @@ public static class Program
         {
             if (c is Text text && text.isActiveAndEnabled)
             {
-                Console.WriteLine(t.name + ": " + text.text.Replace("\n", "\\n"));
+                Console.WriteLine(t.name + ": " + text.text.Replace("\n", "\\n") + Alpha(text));
             }
             if (c is Image image && image.IsActive())
             {
-                Console.WriteLine(t.name + " image: " + (image.sprite == null ? "none" : image.sprite.name));
+                Console.WriteLine(t.name + " image: " + (image.sprite == null ? "none" : image.sprite.name) + Alpha(image));
             }
             for (Type type = c.GetType(); type != null; type = type.BaseType)
             {
@@ -195,10 +195,22 @@ public static class Program
                 }
             }
         }
+        if (t.localScale != Vector3.one)
+        {
+            Console.WriteLine(t.name + " scale: " + t.localScale);
+        }
         foreach (Transform child in t)
         {
             Show(child, screens);
         }
+    }
+
+    /// <summary>
+    /// A graphic's alpha when it is not fully opaque, so fades can be seen.
+    /// </summary>
+    static string Alpha(Graphic graphic)
+    {
+        return graphic.color.a < 1f ? " (alpha " + graphic.color.a.ToString("0.00", CultureInfo.InvariantCulture) + ")" : "";
     }
 
     /// <summary>

@@ -19,11 +19,4 @@ public class AchievementManager
     {
         _values[type] = value;
     }
-
-    public int GetAchievementValue(AchievementType type)
-    {
-        int value;
-        _values.TryGetValue(type, out value);
-        return value;
-    }
 }

@@ -19,10 +19,7 @@ public static class AnalyticsController
 
     public static void FlurryEvent(string eventName, Dictionary<string, string> parameters)
     {
-        List<string> pairs = new List<string>();
-        foreach (KeyValuePair<string, string> pair in parameters)
-            pairs.Add(pair.Key + "=" + pair.Value);
-        Debug.Log("Flurry event " + eventName + " " + string.Join(", ", pairs));
+        Debug.Log("Flurry event " + eventName + " " + Join(parameters));
     }
 
     /// <summary>
@@ -30,9 +27,14 @@ public static class AnalyticsController
     /// </summary>
     public static void RoundEndEvent(string result, List<KeyValuePair<string, object>> parameters)
     {
+        Debug.Log("Round end " + result + " " + Join(parameters));
+    }
+
+    private static string Join<T>(IEnumerable<KeyValuePair<string, T>> parameters)
+    {
         List<string> pairs = new List<string>();
-        foreach (KeyValuePair<string, object> pair in parameters)
+        foreach (KeyValuePair<string, T> pair in parameters)
             pairs.Add(pair.Key + "=" + pair.Value);
-        Debug.Log("Round end " + result + " " + string.Join(", ", pairs));
+        return string.Join(", ", pairs);
     }
 }

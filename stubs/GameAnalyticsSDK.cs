@@ -6,9 +6,7 @@ namespace GameAnalyticsSDK
 {
     public enum GAResourceFlowType
     {
-        Undefined,
-        Source,
-        Sink
+        Source
     }
 
     public static class GameAnalytics
