@@ -16,9 +16,4 @@ public class ContentInfoScriptable : ScriptableObject
     {
         get { return contentInfo.theme; }
     }
-
-    public string nameKey
-    {
-        get { return contentInfo.nameKey; }
-    }
 }

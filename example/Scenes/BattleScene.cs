@@ -1,6 +1,7 @@
 using DA.Menu;
 using UnityEngine;
 using UnityEngine.UI;
+using static Managers;
 
 /// <summary>
 /// The battle mode screen, entered by the menu handler at start: four deck slots (the first three
@@ -31,12 +32,5 @@ public static class BattleScene
         Child(go, "ShuffleButton").AddComponent<Button>().onClick.AddListener(menu.OnClickShuffle);
         Child(go, "PlayButton").AddComponent<Button>().onClick.AddListener(menu.OnCLickPlay);
         Managers.AddScreen(handler, menu, true);
-    }
-
-    static GameObject Child(GameObject parent, string name)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.SetParent(parent.transform);
-        return go;
     }
 }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using static Managers;
 
 /// <summary>
 /// The superstar stadium screen with the preview calendar ("PreviewCalendar", slots "PreviewDayN",
@@ -84,12 +85,5 @@ public static class CalendarScene
         special.slotBackgrounds = new[] { Resources.Load<Sprite>(name + "_1"), Resources.Load<Sprite>(name + "_2") };
         special.lockedSlotBackgrounds = new[] { Resources.Load<Sprite>(name + "_locked") };
         return special;
-    }
-
-    static GameObject Child(GameObject parent, string name)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.SetParent(parent.transform);
-        return go;
     }
 }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using static Managers;
 
 /// <summary>
 /// The casino screen entered through the menu handler, with its reels, LEDs, buttons and popups. A new
@@ -64,12 +65,5 @@ public static class CasinoScene
         Text label = Child(parent, name).AddComponent<Text>();
         label.text = text;
         return label;
-    }
-
-    static GameObject Child(GameObject parent, string name)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.SetParent(parent.transform);
-        return go;
     }
 }

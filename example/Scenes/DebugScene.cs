@@ -15,18 +15,11 @@ public static class DebugScene
         Managers.Create();
         new GameObject("EventSystem").AddComponent<EventSystem>();
         GameObject input = new GameObject("TestInput");
-        Inspector.Add<TestInput>(input, "inputName", Label(input, "InputText"));
+        Inspector.Add<TestInput>(input, "inputName", Managers.Child(input, "InputText").AddComponent<Text>());
         GameObject test = new GameObject("GameobjectTest");
         GameobjectTest gameobjectTest = Inspector.Add<GameobjectTest>(test, "prefab", Resources.Load<GameObject>("Debug/TestCube"),
-            "timeText", Label(test, "TimeText"), "amount", 10);
+            "timeText", Managers.Child(test, "TimeText").AddComponent<Text>(), "amount", 10);
         Button clear = new GameObject("ClearButton").AddComponent<Button>();
         clear.onClick.AddListener(gameobjectTest.ClearScene);
-    }
-
-    static Text Label(GameObject parent, string name)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.SetParent(parent.transform);
-        return go.AddComponent<Text>();
     }
 }

@@ -97,7 +97,7 @@ public static class Managers
         return go.AddComponent<Button>();
     }
 
-    static GameObject Child(GameObject parent, string name)
+    public static GameObject Child(GameObject parent, string name)
     {
         GameObject go = new GameObject(name);
         go.transform.SetParent(parent.transform);

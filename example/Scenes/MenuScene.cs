@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using static Managers;
 
 /// <summary>
 /// The main menu screen with the ticket counter (tap "TicketCounter" for the IAP shop) and the boss
@@ -34,12 +35,5 @@ public static class MenuScene
         entry.lockedImage = Resources.Load<Sprite>(name + "_locked");
         entry.unlockedImage = Resources.Load<Sprite>(name + "_unlocked");
         return entry;
-    }
-
-    static GameObject Child(GameObject parent, string name)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.SetParent(parent.transform);
-        return go;
     }
 }
