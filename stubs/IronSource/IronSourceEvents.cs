@@ -39,7 +39,7 @@ public class IronSourceEvents : MonoBehaviour
     public static void RaiseRewardedVideoAdOpened() { if (onRewardedVideoAdOpenedEvent != null) onRewardedVideoAdOpenedEvent(); }
     public static void RaiseRewardedVideoAdStarted() { if (onRewardedVideoAdStartedEvent != null) onRewardedVideoAdStartedEvent(); }
     public static void RaiseRewardedVideoAdEnded() { if (onRewardedVideoAdEndedEvent != null) onRewardedVideoAdEndedEvent(); }
-    public static void RaiseRewardedVideoAdRewarded() { if (onRewardedVideoAdRewardedEvent != null) onRewardedVideoAdRewardedEvent(new IronSourcePlacement("DefaultRewardedVideo")); }
+    public static void RaiseRewardedVideoAdRewarded() { if (onRewardedVideoAdRewardedEvent != null) onRewardedVideoAdRewardedEvent(new IronSourcePlacement()); }
     public static void RaiseRewardedVideoAdClosed() { if (onRewardedVideoAdClosedEvent != null) onRewardedVideoAdClosedEvent(); }
     public static void RaiseInterstitialAdReady() { if (onInterstitialAdReadyEvent != null) onInterstitialAdReadyEvent(); }
     public static void RaiseInterstitialAdLoadFailed() { if (onInterstitialAdLoadFailedEvent != null) onInterstitialAdLoadFailedEvent(new IronSourceError(510, "Interstitial was not initialised")); }

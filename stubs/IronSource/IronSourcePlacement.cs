@@ -1,15 +1,5 @@
-// Stand-in for the ironSource SDK's IronSourcePlacement: the placement a rewarded video was shown in.
+// Stand-in for the ironSource SDK's IronSourcePlacement: handed to the rewarded-video reward handler,
+// which does not read it.
 public class IronSourcePlacement
 {
-    private string _placementName;
-
-    public IronSourcePlacement(string placementName)
-    {
-        _placementName = placementName;
-    }
-
-    public override string ToString()
-    {
-        return _placementName;
-    }
 }

@@ -9,8 +9,6 @@ public class AnimationCurve
 {
     public Keyframe[] keys = new Keyframe[0];
 
-    public AnimationCurve() { }
-
     public AnimationCurve(params Keyframe[] keys) => this.keys = keys;
 
     public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd) => new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));

@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine's UnityEngine.Animator: keeps its parameters (GetBool reads them back);
-// no clips play, so the current state is the one last given to Play (none at first).
+// Stand-in for the Unity engine's UnityEngine.Animator: keeps its parameters; no clips play, so no
+// state is ever the current one.
 using System;
 using System.Collections.Generic;
 
@@ -8,7 +8,6 @@ namespace UnityEngine;
 public class Animator : Behaviour
 {
     [NonSerialized] Dictionary<int, bool> parameters;
-    [NonSerialized] string state;
 
     Dictionary<int, bool> Parameters => parameters ??= new Dictionary<int, bool>();
 
@@ -22,16 +21,10 @@ public class Animator : Behaviour
     public void SetBool(string name, bool value) => Parameters[StringToHash(name)] = value;
     public void SetBool(int id, bool value) => Parameters[id] = value;
     public void SetTrigger(int id) => Parameters[id] = true;
-    public bool GetBool(string name) => Parameters.TryGetValue(StringToHash(name), out bool v) && v;
-    public void Play(string stateName) => state = stateName;
-    public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo(state);
+    public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo();
 }
 
 public struct AnimatorStateInfo
 {
-    readonly string state;
-
-    internal AnimatorStateInfo(string state) => this.state = state;
-
-    public bool IsName(string name) => state != null && state == name;
+    public bool IsName(string name) => false;
 }

@@ -4,7 +4,7 @@ namespace UnityEngine;
 
 public class Sprite : Object
 {
-    public Rect rect = new Rect(0f, 0f, 100f, 100f);
+    public Rect rect = new Rect(100f, 100f);
 }
 
 public class AudioClip : Object

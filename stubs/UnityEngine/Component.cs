@@ -9,8 +9,7 @@ public class Component : Object
 
     public GameObject gameObject => go;
     public Transform transform => go.transform;
-    public override string name { get => go.name; set => go.name = value; }
-    public string tag { get => go.tag; set => go.tag = value; }
+    public override string name => go.name;
 
     public bool CompareTag(string t) => go.tag == t;
     public T GetComponent<T>() => go.GetComponent<T>();
@@ -24,16 +23,7 @@ public class Behaviour : Component
 {
     private bool _enabled = true;
 
-    public bool enabled
-    {
-        get => _enabled;
-        set
-        {
-            if (_enabled == value) return;
-            _enabled = value;
-            Engine.EnabledChanged(this);
-        }
-    }
+    public bool enabled => _enabled;
 
     public bool isActiveAndEnabled => _enabled && go.activeInHierarchy;
 }

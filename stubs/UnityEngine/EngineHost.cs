@@ -107,10 +107,10 @@ internal static class Engine
         if (b.enabled && !b.onEnabled && !b.destroyed && b.gameObject.activeInHierarchy) { b.onEnabled = true; Send(b, "OnEnable"); }
     }
 
-    static void Sleep(MonoBehaviour b, bool stopCoroutines)
+    static void Sleep(MonoBehaviour b)
     {
         if (b.onEnabled) { b.onEnabled = false; Send(b, "OnDisable"); }
-        if (stopCoroutines) StopCoroutines(b, c => true);
+        StopCoroutines(b, c => true);
     }
 
     // Brings a cloned hierarchy into the scene.
@@ -147,15 +147,8 @@ internal static class Engine
 
     static void Deactivate(GameObject go)
     {
-        foreach (Component c in go.components.ToArray()) if (c is MonoBehaviour b) Sleep(b, true);
+        foreach (Component c in go.components.ToArray()) if (c is MonoBehaviour b) Sleep(b);
         foreach (Transform child in go.transform.children.ToArray()) if (child.gameObject.activeSelf) Deactivate(child.gameObject);
-    }
-
-    internal static void EnabledChanged(Behaviour c)
-    {
-        if (!(c is MonoBehaviour b) || !b.awoken || !c.gameObject.activeInHierarchy) return;
-        if (c.enabled) Wake(b);
-        else Sleep(b, false);
     }
 
     internal static void FlushDestroys()
@@ -198,7 +191,7 @@ internal static class Engine
 
     static void Gone(MonoBehaviour b)
     {
-        Sleep(b, true);
+        Sleep(b);
         if (b.awoken) Send(b, "OnDestroy");
         behaviours.Remove(b);
     }

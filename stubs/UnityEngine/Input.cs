@@ -10,7 +10,6 @@ public static class Input
     static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
     static readonly HashSet<string> buttons = new HashSet<string>();
 
-    public static bool anyKeyDown => down.Count > 0;
     public static bool GetKeyDown(KeyCode key) => down.Contains(key);
     public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float v) ? v : 0f;
     public static bool GetButton(string buttonName) => buttons.Contains(buttonName);

@@ -8,11 +8,6 @@ public struct LayerMask
 {
     static readonly Dictionary<string, int> layers = new Dictionary<string, int> { { "Default", 0 }, { "UI", 5 } };
 
-    public int value;
-
-    public static implicit operator int(LayerMask mask) => mask.value;
-    public static implicit operator LayerMask(int value) => new LayerMask { value = value };
-
     public static int NameToLayer(string layerName)
     {
         int layer;

@@ -16,7 +16,6 @@ public class Object
 
     public static bool operator ==(Object a, Object b) => Dead(a) || Dead(b) ? Dead(a) && Dead(b) : ReferenceEquals(a, b);
     public static bool operator !=(Object a, Object b) => !(a == b);
-    public static implicit operator bool(Object o) => !Dead(o);
     public override bool Equals(object o) => base.Equals(o);
     public override int GetHashCode() => base.GetHashCode();
     public override string ToString() => name + " (" + GetType().FullName + ")";

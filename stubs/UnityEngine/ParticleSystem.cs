@@ -1,9 +1,7 @@
-// Stand-in for the Unity engine's UnityEngine.ParticleSystem (playing state only).
+// Stand-in for the Unity engine's UnityEngine.ParticleSystem: no particles are drawn, so Stop does nothing.
 namespace UnityEngine;
 
 public class ParticleSystem : Component
 {
-    public bool isPlaying { get; private set; } = true;
-
-    public void Stop() { isPlaying = false; }
+    public void Stop() { }
 }

@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine's UnityEngine.Quaternion (rotations are carried, not computed).
+// Stand-in for the Unity engine's UnityEngine.Quaternion: only identity, which Instantiate is given
+// and ignores (objects have no rotation here).
 using System;
 
 namespace UnityEngine;
@@ -6,9 +7,5 @@ namespace UnityEngine;
 [Serializable]
 public struct Quaternion
 {
-    public float x, y, z, w;
-
-    public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
-
-    public static Quaternion identity => new Quaternion(0f, 0f, 0f, 1f);
+    public static Quaternion identity => new Quaternion();
 }

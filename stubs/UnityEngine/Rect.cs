@@ -6,9 +6,9 @@ namespace UnityEngine;
 [Serializable]
 public struct Rect
 {
-    public float x, y, width, height;
+    public float width, height;
 
-    public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+    public Rect(float width, float height) { this.width = width; this.height = height; }
 
     public Vector2 size => new Vector2(width, height);
 }

@@ -59,5 +59,5 @@ public class RectTransform : Transform
 {
     public Vector2 sizeDelta = new Vector2(100f, 100f);
 
-    public Rect rect => new Rect(-sizeDelta.x / 2f, -sizeDelta.y / 2f, sizeDelta.x, sizeDelta.y);
+    public Rect rect => new Rect(sizeDelta.x, sizeDelta.y);
 }

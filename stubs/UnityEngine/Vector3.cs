@@ -22,6 +22,5 @@ public struct Vector3
     public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
 
     public override bool Equals(object o) => o is Vector3 v && x == v.x && y == v.y && z == v.z;
-    public override int GetHashCode() => HashCode.Combine(x, y, z);
     public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z);
 }

@@ -13,7 +13,7 @@ public class Selectable : MonoBehaviour
 
 public class Button : Selectable
 {
-    public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+    public ButtonClickedEvent onClick { get; } = new ButtonClickedEvent();
 
     [Serializable]
     public class ButtonClickedEvent : UnityEvent
