@@ -1,16 +1,9 @@
-// Stand-in for the Unity engine's UnityEngine.Animator: keeps its parameters; no clips play, so no
-// state is ever the current one.
-using System;
-using System.Collections.Generic;
-
+// Stand-in for the Unity engine's UnityEngine.Animator: no clips play, so the parameters it is given
+// drive nothing and no state is ever the current one.
 namespace UnityEngine;
 
 public class Animator : Behaviour
 {
-    [NonSerialized] Dictionary<int, bool> parameters;
-
-    Dictionary<int, bool> Parameters => parameters ??= new Dictionary<int, bool>();
-
     public static int StringToHash(string name)
     {
         uint h = 2166136261;
@@ -18,9 +11,9 @@ public class Animator : Behaviour
         return (int)h;
     }
 
-    public void SetBool(string name, bool value) => Parameters[StringToHash(name)] = value;
-    public void SetBool(int id, bool value) => Parameters[id] = value;
-    public void SetTrigger(int id) => Parameters[id] = true;
+    public void SetBool(string name, bool value) { }
+    public void SetBool(int id, bool value) { }
+    public void SetTrigger(int id) { }
     public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo();
 }
 
