@@ -176,7 +176,6 @@ public class CasinoMenu : MenuScreenBase
             {
                 if (CheckCost())
                 {
-                    AnalyticsController.GameAnalyticsDesignEvent(new string[] { "Slot machine", "Played", "Bet" }, _bet);
                     // The bet is taken before Lottery runs, so a free-spin replay, which calls
                     // Lottery directly, costs nothing.
                     SingletonBase<GameManager>.Instance.PlayerData.AddCoins(-_bet);

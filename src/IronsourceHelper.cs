@@ -177,6 +177,10 @@ public class IronsourceHelper : SingletonBase<IronsourceHelper>
             IronSourceEvents.onInterstitialAdClickedEvent += InterstitialAdClickedEvent;
             IronSourceEvents.onInterstitialAdOpenedEvent += InterstitialAdOpenedEvent;
             IronSourceEvents.onInterstitialAdClosedEvent += InterstitialAdClosedEvent;
+
+            IronSourceEvents.onOfferwallOpenedEvent += MyOfferwallOpenedEvent;
+            IronSourceEvents.onOfferwallAdCreditedEvent += MyOfferwallAdCreditedEvent;
+            IronSourceEvents.onOfferwallClosedEvent += MyOfferwallClosedEvent;
         }else {
             IronSourceEvents.onRewardedVideoAdOpenedEvent -= MyRewardedVideoAdOpenedEvent;
             IronSourceEvents.onRewardedVideoAdClosedEvent -= MyRewardedVideoAdClosedEvent;
@@ -193,6 +197,10 @@ public class IronsourceHelper : SingletonBase<IronsourceHelper>
             IronSourceEvents.onInterstitialAdClickedEvent -= InterstitialAdClickedEvent;
             IronSourceEvents.onInterstitialAdOpenedEvent -= InterstitialAdOpenedEvent;
             IronSourceEvents.onInterstitialAdClosedEvent -= InterstitialAdClosedEvent;
+
+            IronSourceEvents.onOfferwallOpenedEvent -= MyOfferwallOpenedEvent;
+            IronSourceEvents.onOfferwallAdCreditedEvent -= MyOfferwallAdCreditedEvent;
+            IronSourceEvents.onOfferwallClosedEvent -= MyOfferwallClosedEvent;
         }
         
     }

@@ -11,6 +11,8 @@ public class MenuTicketCounter : MonoBehaviour
     [SerializeField]
     private Text _ticketsAddedText;
 
+    private Coroutine _ticketsAddedAnimation;
+
     // Start is called before the first frame update
     void Start()
     {
@@ -36,7 +38,12 @@ public class MenuTicketCounter : MonoBehaviour
         // Spending or zero changes only refresh the balance, with no "+N" label.
         if (amount > 0)
         {
-            StartCoroutine(
+            // A gain during a running animation restarts the label with the new amount.
+            if (_ticketsAddedAnimation != null)
+            {
+                StopCoroutine(_ticketsAddedAnimation);
+            }
+            _ticketsAddedAnimation = StartCoroutine(
                 AnimateTicketsAddedInfo(amount));
         }
     }

@@ -39,11 +39,11 @@ public class PreviewCalendarSlot : CalendarSlot
 
     public override void SetCalendarSlotAnimationState(CalendarSlotState state, Sprite[] frames)
     {
-        // A running animation is restarted rather than replaced, so the frames from the first call
-        // keep playing.
+        // A running animation is stopped and replaced by one that plays the new frames.
         if (_routine != null)
         {
             StopCoroutine(_routine);
+            _routine = SlotAnimationRoutine(frames);
             StartCoroutine(_routine);
         }
         else

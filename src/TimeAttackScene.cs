@@ -671,7 +671,10 @@ public class TimeAttackScene : BaseScene
         p1Car.Helmet.GetComponent<HelmetBehavior>().SetImmunity(false);
         streakActive = false;
 
-        firstStreakTime = firstStreakTimer;
+        if (streakActivatedCount == 0)
+        {
+            firstStreakTime = firstStreakTimer;
+        }
         streakActivatedCount++;
         streakActivatedCountLastStage++;
 
@@ -714,10 +717,11 @@ public class TimeAttackScene : BaseScene
     {
         _helmet1Hit = false;
         // Setting the state to TimeAttackFinished here stops fuel drain, scoring and pickup
-        // refills for the rest of the round.
+        // refills for the rest of the round; the phase coroutines are stopped so none revives it.
         var explosion = (GameObject)Instantiate(Resources.Load("Level Items/PlayerDeathShockWave"), ((CarBehavior)p1Car).Helmet.transform.position, Quaternion.identity);
         explosion.transform.parent = Level.transform;
         state = State.TimeAttackFinished;
+        StopCoroutines();
         if (streakActive)
         {
             forceStopStreak();

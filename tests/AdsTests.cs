@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
@@ -45,6 +46,26 @@ public class AdsTests
         Assert.Equal(1040, gm.PlayerData.coins);
         Assert.Equal("+40", GameObject.Find("CoinCounter").GetComponent<Text>().text);
         Assert.Contains("\"coins\":1040", File.ReadAllText(Path.Combine(Application.persistentDataPath, "playerdata.json")));
+    }
+
+    [Fact]
+    public void OfferwallMutesWhileOpenAndGrantsOnlyIncrementalCredits()
+    {
+        TestSupport.Reset();
+        PlayerPrefs.SetInt("MusicEnabled", 1);
+        AdsScene.Build();
+        EngineHost.Frame();
+        IronSource.Agent.init("IRONSOURCE_APP_KEY", IronSourceAdUnits.OFFERWALL);
+        IronsourceHelper.Instance.ShowOfferWall();
+        EngineHost.Frame();
+        Assert.True(AudioManager.Instance.musicSource.mute);
+
+        IronSourceEvents.RaiseOfferwallAdCredited(new Dictionary<string, object> { { "credits", 900 }, { "totalCreditsFlag", true } });
+        IronSourceEvents.RaiseOfferwallAdCredited(new Dictionary<string, object> { { "credits", 250 }, { "totalCreditsFlag", false } });
+        EngineHost.Frame();
+        Assert.False(AudioManager.Instance.musicSource.mute);
+        Assert.Equal(1250, GameManager.Instance.PlayerData.coins);
+        Assert.Contains("\"coins\":1250", File.ReadAllText(Path.Combine(Application.persistentDataPath, "playerdata.json")));
     }
 
     [Fact]

@@ -113,5 +113,10 @@ public class CalendarTests
         Assert.Equal("valentine_2", Find("Day14").GetComponent<Image>().sprite.name);
         Assert.Equal("calendar_selected_special", Find("PopupMarker").GetComponent<Image>().sprite.name);
         Assert.NotNull(Find("PopupMarkerDone"));
+
+        // New frames replace the preview slot's running animation.
+        Find("PreviewDay14").GetComponent<PreviewCalendarSlot>().SetCalendarSlotAnimationState(CalendarSlotState.Unlocked, new Sprite[] { Resources.Load<Sprite>("superstar_1") });
+        EngineHost.Frame();
+        Assert.Equal("superstar_1", Find("PreviewDay14").GetComponent<Image>().sprite.name);
     }
 }

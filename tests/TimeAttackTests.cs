@@ -184,6 +184,23 @@ public class TimeAttackTests
         Assert.Equal(CarID.Truck, (CarID)Assert.Single(Cars(2)).id);
     }
 
+    // Death during the special phase, or in the second before the next phase, ends the run for good.
+    [Theory]
+    [InlineData(1f)]
+    [InlineData(6f)]
+    public void DeathAroundASpecialPhaseStopsThePhases(float wait)
+    {
+        StringWriter log = Start(2);
+        EngineHost.Run(wait);
+        Hit(Cars(1)[0]);
+        Assert.Contains("reason=died", log.ToString());
+        string fuel = Label("Fuel"), score = Label("Score");
+        EngineHost.Run(8);
+        Assert.Equal(score, Label("Score"));
+        Assert.Equal("PHASE 3", Label("Phase"));
+        Assert.Equal(fuel, Label("Fuel"));
+    }
+
     [Theory]
     [InlineData(true, "PHASE 3")]
     [InlineData(false, "PHASE 1")]

@@ -51,7 +51,7 @@ public class IronSource
 
     public void showOfferwall()
     {
-        Debug.Log("IronSource offerwall shown");
+        IronSourceEvents.Queue(IronSourceEvents.RaiseOfferwallOpened, IronSourceEvents.RaiseOfferwallClosed);
     }
 
     public void getOfferwallCredits()

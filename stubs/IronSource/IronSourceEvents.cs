@@ -20,6 +20,9 @@ public class IronSourceEvents : MonoBehaviour
     public static event Action onInterstitialAdClickedEvent;
     public static event Action onInterstitialAdOpenedEvent;
     public static event Action onInterstitialAdClosedEvent;
+    public static event Action onOfferwallOpenedEvent;
+    public static event Action<Dictionary<string, object>> onOfferwallAdCreditedEvent;
+    public static event Action onOfferwallClosedEvent;
 
     private Queue<Action> _pending = new Queue<Action>();
 
@@ -46,4 +49,7 @@ public class IronSourceEvents : MonoBehaviour
     public static void RaiseInterstitialAdOpened() { if (onInterstitialAdOpenedEvent != null) onInterstitialAdOpenedEvent(); }
     public static void RaiseInterstitialAdShowSucceeded() { if (onInterstitialAdShowSucceededEvent != null) onInterstitialAdShowSucceededEvent(); }
     public static void RaiseInterstitialAdClosed() { if (onInterstitialAdClosedEvent != null) onInterstitialAdClosedEvent(); }
+    public static void RaiseOfferwallOpened() { if (onOfferwallOpenedEvent != null) onOfferwallOpenedEvent(); }
+    public static void RaiseOfferwallAdCredited(Dictionary<string, object> credits) { if (onOfferwallAdCreditedEvent != null) onOfferwallAdCreditedEvent(credits); }
+    public static void RaiseOfferwallClosed() { if (onOfferwallClosedEvent != null) onOfferwallClosedEvent(); }
 }
