@@ -328,31 +328,31 @@ public class CasinoMenu : MenuScreenBase
             {
                 case 100:
                     {
-                        chance = Mathf.Pow((float)lockedItems / (float)allUnlockables, 2);
+                        chance = Mathf.Pow((float)lockedItems / allUnlockables, 2);
                         chance = Mathf.Clamp(chance, 0.01f, 1f);
                         return chance;
                     }
                 case 200:
                     {
-                        chance = Mathf.Pow((float)lockedItems / (float)allUnlockables, 1.5f);
+                        chance = Mathf.Pow((float)lockedItems / allUnlockables, 1.5f);
                         chance = Mathf.Clamp(chance, 0.02f, 1f);
                         return chance;
                     }
                 case 300:
                     {
-                        chance = Mathf.Pow((float)lockedItems / (float)allUnlockables, 1f);
+                        chance = Mathf.Pow((float)lockedItems / allUnlockables, 1f);
                         chance = Mathf.Clamp(chance, 0.03f, 1f);
                         return chance;
                     }
                 case 400:
                     {
-                        chance = Mathf.Pow((float)lockedItems / (float)allUnlockables, 0.5f);
+                        chance = Mathf.Pow((float)lockedItems / allUnlockables, 0.5f);
                         chance = Mathf.Clamp(chance, 0.04f, 1f);
                         return chance;
                     }
                 case 500:
                     {
-                        chance = Mathf.Pow((float)lockedItems / (float)allUnlockables, 0.33333f);
+                        chance = Mathf.Pow((float)lockedItems / allUnlockables, 0.33333f);
                         chance = Mathf.Clamp(chance, 0.05f, 1f);
                         return chance;
                     }
@@ -875,7 +875,7 @@ public class CasinoMenu : MenuScreenBase
 
             // Share of slot-machine items now unlocked, counted after this win. For example, 9
             // locked of 40 gives 0.775.
-            float unlockPercentage = 1f - (float)locked / (float)allUnlockables;
+            float unlockPercentage = 1f - (float)locked / allUnlockables;
             AnalyticsController.GameAnalyticsDesignEvent(new string[] { "Slot machine", "Prize won", "Unlock percentage" }, unlockPercentage);
         }
         else

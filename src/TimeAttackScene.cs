@@ -510,7 +510,7 @@ public class TimeAttackScene : BaseScene
         }
         spawnedCar.TimeAttackProperties = enemyProps;
 
-        var spawnEffect = (GameObject)Instantiate(Resources.Load("Level Items/CarSpawnEffect_Red"), spawnPosition, Quaternion.identity);
+        Instantiate(Resources.Load("Level Items/CarSpawnEffect_Red"), spawnPosition, Quaternion.identity);
         // Any car whose ID differs from the phase's boss car counts as a minion spawn, including
         // Normal enemies.
         if (carID != timeAttackPhases[currentPhase].bossCar)
@@ -628,7 +628,7 @@ public class TimeAttackScene : BaseScene
     {
         streakActive = true;
 
-        var effect = (GameObject)Instantiate(Resources.Load("Level Items/SlowStrike"), p1Car.Body.transform.position - new Vector3(0, 0, -30), Quaternion.identity, Level.transform);
+        Instantiate(Resources.Load("Level Items/SlowStrike"), p1Car.Body.transform.position - new Vector3(0, 0, -30), Quaternion.identity, Level.transform);
         Camera.main.transform.GetComponent<CameraPerlinShake>().shakeScreen();
         float oldTimeScale = 1;
         // The game freezes for the countdown. The waits use realtime because scaled waits would
@@ -701,7 +701,7 @@ public class TimeAttackScene : BaseScene
                 propulsion = car.Body.gameObject.GetComponent<PropulsionForceBehaviour>();
                 if (propulsion == null)
                 {
-                    propulsion = (PropulsionForceBehaviour)car.Body.gameObject.AddComponent<PropulsionForceBehaviour>();
+                    propulsion = car.Body.gameObject.AddComponent<PropulsionForceBehaviour>();
                     // A newly added module starts with no force.
                     propulsion.propulsionForce = 0;
                 }
@@ -718,7 +718,7 @@ public class TimeAttackScene : BaseScene
         _helmet1Hit = false;
         // Setting the state to TimeAttackFinished here stops fuel drain, scoring and pickup
         // refills for the rest of the round; the phase coroutines are stopped so none revives it.
-        var explosion = (GameObject)Instantiate(Resources.Load("Level Items/PlayerDeathShockWave"), ((CarBehavior)p1Car).Helmet.transform.position, Quaternion.identity);
+        var explosion = (GameObject)Instantiate(Resources.Load("Level Items/PlayerDeathShockWave"), p1Car.Helmet.transform.position, Quaternion.identity);
         explosion.transform.parent = Level.transform;
         state = State.TimeAttackFinished;
         StopCoroutines();
@@ -734,7 +734,7 @@ public class TimeAttackScene : BaseScene
         var eventProps = new List<KeyValuePair<string, object>> {
             
             new KeyValuePair<string,object>( "first_streak_time",firstStreakTime.ToString()),
-            new KeyValuePair<string,object>( "reason",gameEndReason.ToString()),
+            new KeyValuePair<string,object>( "reason",gameEndReason),
             new KeyValuePair<string,object>( "total_score",(taInfo.score+timeAttackScore).ToString()),
             new KeyValuePair<string,object>( "time_attack_stage",actualPhase.ToString()),
             new KeyValuePair<string,object>( "streak_modes",streakActivatedCount.ToString()),
@@ -800,7 +800,7 @@ public class TimeAttackScene : BaseScene
                         minionsKilledLastStage++;
                     }
                     // Spawn score over hit enemy's head
-                    score = (GameObject)Instantiate(Resources.Load("Level Items/TimeAttackOverHeadScore"), new Vector3(helmet.transform.position.x, helmet.transform.position.y, helmet.transform.position.z), Quaternion.identity);
+                    score = (GameObject)Instantiate(Resources.Load("Level Items/TimeAttackOverHeadScore"), helmet.transform.position, Quaternion.identity);
                     score.transform.parent = Level.transform;
                     score.transform.Find("Text").GetComponent<Text>().text = enemyProps.score + "";
                 }

@@ -135,7 +135,7 @@ public class inventoryScrollView : ScrollViewBehavior, ScrollViewBehavior.Listen
 
     private GameObject LoadPage(int index)
     {
-        GameObject pageObject = Instantiate(listItemPrefab) as GameObject;
+        GameObject pageObject = Instantiate(listItemPrefab);
 
         if (themeLocations.ContainsKey(index))
         {
