@@ -18,9 +18,9 @@ public class BossCard : MonoBehaviour
     {
         // Relies on child order: the first Text is the boss name and the second the availability
         // label, so a card needs at least two Text children.
-        var labeslComponents = GetComponentsInChildren<Text>();
-        bossNameLabel = labeslComponents[0];
-        availabilityLabel = labeslComponents[1];
+        var labelComponents = GetComponentsInChildren<Text>();
+        bossNameLabel = labelComponents[0];
+        availabilityLabel = labelComponents[1];
 
         DateTime today = GameManager.Instance.today;
 

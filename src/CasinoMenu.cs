@@ -370,17 +370,17 @@ public class CasinoMenu : MenuScreenBase
     {
         // Draws 0 to 100 inclusive. The spin wins an item when the draw is below chance × 100. For
         // example, a chance of 0.25 makes draws 0 to 24 wins, 25 of 101 outcomes.
-        int number = UnityEngine.Random.Range(0, 101);
+        int winDraw = UnityEngine.Random.Range(0, 101);
         float chance = WhatIsChanceToWin() * 100;
-        if (number >= chance)
+        if (winDraw >= chance)
         {
             // Split of a losing draw over 0 to 99: 99 pays 10×, 97–98 pay 5×, 95–96 pay 3×, 92–94
             // pay 1.5×, 88–91 pay 1×, 84–87 pay half, 76–83 give a free spin, 36–75 give a
             // near-miss row, and 0–35 give nothing.
-            int number2 = UnityEngine.Random.Range(0, 100);
+            int lossDraw = UnityEngine.Random.Range(0, 100);
 
             _cashAmount = 0;
-            if (number2 == 99)
+            if (lossDraw == 99)
             {
                 _cashAmount = _bet * 10;
                 // Cash is credited and saved at draw time, before the reels animate. RunSlots only
@@ -389,21 +389,21 @@ public class CasinoMenu : MenuScreenBase
                 _gman.SaveGame();
                 return Prize.CashPrize;
             }
-            else if (number2 >= 97)
+            else if (lossDraw >= 97)
             {
                 _cashAmount = _bet * 5;
                 SingletonBase<GameManager>.Instance.PlayerData.AddCoins(_cashAmount);
                 _gman.SaveGame();
                 return Prize.CashPrize;
             }
-            else if (number2 >= 95)
+            else if (lossDraw >= 95)
             {
                 _cashAmount = _bet * 3;
                 SingletonBase<GameManager>.Instance.PlayerData.AddCoins(_cashAmount);
                 _gman.SaveGame();
                 return Prize.CashPrize;
             }
-            else if (number2 >= 92)
+            else if (lossDraw >= 92)
             {
                 // A 100 bet gives 150 coins. RoundToInt only matters for bets that are not
                 // multiples of 100.
@@ -412,25 +412,25 @@ public class CasinoMenu : MenuScreenBase
                 _gman.SaveGame();
                 return Prize.CashPrize;
             }
-            else if (number2 > 87)
+            else if (lossDraw > 87)
             {
                 _cashAmount = _bet;
                 SingletonBase<GameManager>.Instance.PlayerData.AddCoins(_cashAmount);
                 _gman.SaveGame();
                 return Prize.CashPrize;
             }
-            else if (number2 > 83)
+            else if (lossDraw > 83)
             {
                 _cashAmount = Mathf.RoundToInt(_bet / 2f);
                 SingletonBase<GameManager>.Instance.PlayerData.AddCoins(_cashAmount);
                 _gman.SaveGame();
                 return Prize.CashPrize;
             }
-            else if (number2 > 75)
+            else if (lossDraw > 75)
             {
                 return Prize.FreeSpin;
             }
-            else if (number2 > 35)
+            else if (lossDraw > 35)
             {
                 return Prize.FakeVictory;
             }

@@ -57,10 +57,10 @@ public class GameobjectTest : MonoBehaviour {
     public void ClearScene() {
         // Copied to an array and the list cleared first, so the list is empty before any Destroy
         // runs.
-        GameObject[] go = objects.ToArray();
+        GameObject[] toDestroy = objects.ToArray();
         objects.Clear();
-        for(int i = 0; i < go.Length; i++) {
-            GameObject.Destroy(go[i]);
+        for(int i = 0; i < toDestroy.Length; i++) {
+            GameObject.Destroy(toDestroy[i]);
         }
     }
 }

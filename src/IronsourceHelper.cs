@@ -167,8 +167,7 @@ public class IronsourceHelper : SingletonBase<IronsourceHelper>
             IronSourceEvents.onRewardedVideoAdStartedEvent += MyVideoStartEvent;
             IronSourceEvents.onRewardedVideoAdEndedEvent += MyVideoEndEvent;
             IronSourceEvents.onRewardedVideoAdRewardedEvent += MyRewardedVideoAdRewardedEvent;
-            // The show-failed event is routed to the handler named for init failure; it only logs.
-            IronSourceEvents.onRewardedVideoAdShowFailedEvent += MyRewardedVideoInitFailEvent;
+            IronSourceEvents.onRewardedVideoAdShowFailedEvent += MyRewardedVideoShowFailEvent;
 
             IronSourceEvents.onInterstitialAdReadyEvent += InterstitialReadyEvent;
             IronSourceEvents.onInterstitialAdLoadFailedEvent += InterstitialLoadFailedEvent;
@@ -188,7 +187,7 @@ public class IronsourceHelper : SingletonBase<IronsourceHelper>
             IronSourceEvents.onRewardedVideoAdStartedEvent -= MyVideoStartEvent;
             IronSourceEvents.onRewardedVideoAdEndedEvent -= MyVideoEndEvent;
             IronSourceEvents.onRewardedVideoAdRewardedEvent -= MyRewardedVideoAdRewardedEvent;
-            IronSourceEvents.onRewardedVideoAdShowFailedEvent -= MyRewardedVideoInitFailEvent;
+            IronSourceEvents.onRewardedVideoAdShowFailedEvent -= MyRewardedVideoShowFailEvent;
 
             IronSourceEvents.onInterstitialAdReadyEvent -= InterstitialReadyEvent;
             IronSourceEvents.onInterstitialAdLoadFailedEvent -= InterstitialLoadFailedEvent;
@@ -218,7 +217,7 @@ public class IronsourceHelper : SingletonBase<IronsourceHelper>
     /// <summary>
     /// Called when the Rewarded video fails to show
     /// </summary>
-    void MyRewardedVideoInitFailEvent(IronSourceError ironsourceError){
+    void MyRewardedVideoShowFailEvent(IronSourceError ironsourceError){
 
         Debug.Log("###SUPERSONIC: Rewarded Video Error: "+ironsourceError.ToString());
     }
@@ -265,10 +264,10 @@ public class IronsourceHelper : SingletonBase<IronsourceHelper>
     /// <summary>
     /// The rewarded video availability changed
     /// </summary>
-    /// <param name="availibilityChanged"> new availability of the rewarded video</param>
-    void MyVideoAvailabilityChangedEvent(bool availibilityChanged){
+    /// <param name="available"> new availability of the rewarded video</param>
+    void MyVideoAvailabilityChangedEvent(bool available){
 
-        Debug.Log("###SUPERSONIC: Video availibility changed! Availibility Changed" + availibilityChanged);
+        Debug.Log("###SUPERSONIC: Video availibility changed! Availibility Changed" + available);
     }
 
     void MyVideoStartEvent(){

@@ -110,10 +110,10 @@ public class inventoryScrollView : ScrollViewBehavior, ScrollViewBehavior.Listen
         {
             if (_cache[key] == item)
             {
-                int tempIndex = key;
+                int themeStartPage = key;
                 // Walks back to the nearest page that starts a theme; page 0 always starts one
                 // when any theme exists.
-                for (; !themeLocations.ContainsKey(tempIndex) && tempIndex >= 0; tempIndex--)
+                for (; !themeLocations.ContainsKey(themeStartPage) && themeStartPage >= 0; themeStartPage--)
                 {
                 }
                 int i = 0;
@@ -121,7 +121,7 @@ public class inventoryScrollView : ScrollViewBehavior, ScrollViewBehavior.Listen
                 // so buttons must follow theme order.
                 foreach (Utils.LevelTheme theme in themeLocations.Values)
                 {
-                    if (theme == themeLocations[tempIndex])
+                    if (theme == themeLocations[themeStartPage])
                     {
                         radioButtonController.ToggleRadioButton(i);
                         break;
@@ -146,8 +146,8 @@ public class inventoryScrollView : ScrollViewBehavior, ScrollViewBehavior.Listen
             pageObject.transform.FindChild("ThemeIcon").FindChild(themeLocations[index].ToString()).gameObject.SetActive(true);
         }
 
-        List<ContentInfo> myList = pagesDict[index];
-        pageObject.GetComponent<InventoryPage>().InitInventoryPage(myList);
+        List<ContentInfo> pageItems = pagesDict[index];
+        pageObject.GetComponent<InventoryPage>().InitInventoryPage(pageItems);
         return pageObject;
     }
 
