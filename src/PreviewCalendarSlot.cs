@@ -62,11 +62,11 @@ public class PreviewCalendarSlot : CalendarSlot
         Image image = GetComponent<Image>();
 
         int currentFrame = 0;
-        float frameRate = 0.25f;
+        float frameDuration = 0.25f;
         while (true)
         {
             image.sprite = frames[currentFrame];
-            yield return new WaitForSeconds(frameRate);
+            yield return new WaitForSeconds(frameDuration);
             currentFrame++;
             if (currentFrame >= frames.Length)
             {
